@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Site.master" AutoEventWireup="true" Inherits="FactorySales.Administrator.ControlPanel" Title="Πίνακας ελέγχου" %>
-<asp:Content ID="cnt_main" ContentPlaceHolderID="MainContent" runat="server">
+<%@ Page Language="C#" MasterPageFile="~/Administrator/NestedMasterPage.master" AutoEventWireup="true" Inherits="FactorySales.Administrator.ControlPanel" Title="Πίνακας ελέγχου" %>
+<asp:Content ID="cnt_child" ContentPlaceHolderID="ChildContent" runat="server">
     <h2>Πίνακας ελέγχου</h2>
 </asp:Content>
