@@ -205,7 +205,12 @@ namespace FactorySales.Code
         /// </summary>
         public static void uf_v_AdministatorPageLoad(Page page, GridView gvw_records, FormView fvw_record)
         {
-            fvw_record.DefaultMode = (gvw_records.SelectedIndex < 0) ? FormViewMode.Insert : FormViewMode.ReadOnly;
+            FormViewMode fvm_default = (gvw_records.SelectedIndex < 0) ? FormViewMode.Insert : FormViewMode.ReadOnly;
+            // Setting the mode binds the form again, which would drop values that failed validation.
+            if (fvw_record.DefaultMode != fvm_default)
+            {
+                fvw_record.DefaultMode = fvm_default;
+            }
             if (!page.IsPostBack)
             {
                 fvw_record.ChangeMode(fvw_record.DefaultMode);
@@ -215,16 +220,20 @@ namespace FactorySales.Code
                 fvw_record.DefaultMode = FormViewMode.ReadOnly;
                 fvw_record.ChangeMode(FormViewMode.ReadOnly);
             };
+            // The row at the same index of another page is another record: a page change leaves
+            // none selected.
+            gvw_records.PageIndexChanged += delegate { gvw_records.SelectedIndex = -1; };
         }
 
         /// <summary>
         /// While no record is selected the form stays in insert mode, e.g. when the grid is bound
-        /// again after a page change.
+        /// again after a page change, even if it was showing or editing a record.
         /// </summary>
         public static void uf_v_AdministratorGridViewRowDataBound(GridView gvw_records, FormView fvw_record)
         {
-            if (gvw_records.SelectedIndex < 0 && fvw_record.CurrentMode == FormViewMode.ReadOnly)
+            if (gvw_records.SelectedIndex < 0 && fvw_record.CurrentMode != FormViewMode.Insert)
             {
+                fvw_record.DefaultMode = FormViewMode.Insert;
                 fvw_record.ChangeMode(FormViewMode.Insert);
             }
         }
