@@ -42,6 +42,8 @@ namespace FactorySales.Administrator
             // Select fills the flags through sqlds_order_status_Selected, so it must run before
             // the flags are read.
             sqlds_order_status.Select(System.Web.UI.DataSourceSelectArguments.Empty); // Κοινή για τα τέσσερα βήματα.
+            // The lock follows the newly selected order, not the one shown before it.
+            cbxl_order_status.Enabled = btn_order_status.Enabled = btn_cancel.Enabled = !(priv_b_complete || priv_b_cancel);
 
             // Βήμα 2ον.
 
@@ -69,6 +71,7 @@ namespace FactorySales.Administrator
             priv_dt_pricing_date = Code.CodeClass.uf_dt_StringToDateTime(e.Command.Parameters["@PricingDate"].Value.ToString());
             priv_dt_dispatch_date = Code.CodeClass.uf_dt_StringToDateTime(e.Command.Parameters["@DispatchDate"].Value.ToString());
             priv_dt_delivery_date = Code.CodeClass.uf_dt_StringToDateTime(e.Command.Parameters["@DeliveryDate"].Value.ToString());
+            priv_dt_cancel_date = Code.CodeClass.uf_dt_StringToDateTime(e.Command.Parameters["@CancelDate"].Value.ToString());
             priv_dt_complete_date = Code.CodeClass.uf_dt_StringToDateTime(e.Command.Parameters["@CompleteDate"].Value.ToString());
             // For example, with submit 2024-03-10 and collect 2024-03-12 the collect flag is true;
             // a placeholder collect date before submission leaves it false.
@@ -76,6 +79,7 @@ namespace FactorySales.Administrator
             priv_b_pricing = Code.CodeClass.uf_b_DateTimeGreaterEqualCompare(priv_dt_pricing_date, priv_dt_submit_date);
             priv_b_dispatch = Code.CodeClass.uf_b_DateTimeGreaterEqualCompare(priv_dt_dispatch_date, priv_dt_submit_date);
             priv_b_delivery = Code.CodeClass.uf_b_DateTimeGreaterEqualCompare(priv_dt_delivery_date, priv_dt_submit_date);
+            priv_b_cancel = Code.CodeClass.uf_b_DateTimeGreaterEqualCompare(priv_dt_cancel_date, priv_dt_submit_date);
             priv_b_complete = Code.CodeClass.uf_b_DateTimeGreaterEqualCompare(priv_dt_complete_date, priv_dt_submit_date);
         }
 
