@@ -87,7 +87,7 @@ namespace FactorySales
             // Page and index read from the query string, which gvw_products_SelectedIndexChanged
             // writes before redirecting back here.
             int page = CodeClass.uf_i_QueryStringToInteger(Request, "page");
-            int sel = CodeClass.uf_i_QueryStringToInteger(Request, "index");
+            int sel = (Request.QueryString["index"] == null) ? -1 : CodeClass.uf_i_QueryStringToInteger(Request, "index");
             gvw_products.PageIndex = page;
             gvw_products.SelectedIndex = sel;
             gvw_products.DataBind();                        
