@@ -16,9 +16,19 @@ namespace FactorySales.Stubs
 
         public override void Initialize(string name, NameValueCollection config)
         {
-            priv_s_connection = ConfigurationManager.ConnectionStrings[config["connectionStringName"]].ConnectionString;
-            config.Remove("connectionStringName");
+            priv_s_connection = uf_s_TakeConnectionString(config);
             base.Initialize(name, config);
+        }
+
+        /// <summary>
+        /// The connection string that the provider's connectionStringName names, taken out of the
+        /// settings that the base provider checks.
+        /// </summary>
+        internal static string uf_s_TakeConnectionString(NameValueCollection config)
+        {
+            string s_connection = ConfigurationManager.ConnectionStrings[config["connectionStringName"]].ConnectionString;
+            config.Remove("connectionStringName");
+            return s_connection;
         }
 
         internal static string uf_s_Sha256(string s_text)

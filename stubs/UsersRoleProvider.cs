@@ -2,7 +2,6 @@
 // A user's one role is the RoleName column of the users table of stubs/users.sql.
 using System;
 using System.Collections.Specialized;
-using System.Configuration;
 using System.Web.Security;
 
 namespace FactorySales.Stubs
@@ -13,8 +12,7 @@ namespace FactorySales.Stubs
 
         public override void Initialize(string name, NameValueCollection config)
         {
-            priv_s_connection = ConfigurationManager.ConnectionStrings[config["connectionStringName"]].ConnectionString;
-            config.Remove("connectionStringName");
+            priv_s_connection = UsersMembershipProvider.uf_s_TakeConnectionString(config);
             base.Initialize(name, config);
         }
 
