@@ -176,11 +176,21 @@ INSERT INTO OrderProducts (OrderID, ProductID, Price, Quantity) SELECT o.ID, p.I
         }
 
         [Fact]
-        public void ChangingAStepOfAnOrderCancelledMeanwhileLocksItAndKeepsTheCancellation()
+        public void TheCancelledOrdersReturnedPageIsLocked()
         {
             int order = NewOrder("customer1", Tag());
             var web = Administrator(order);
             web.Click("btn_cancel");
+            Assert.Equal("0000/111111", Steps(web));
+            Assert.NotEqual(Placeholder, Date("CancelDate", order));
+        }
+
+        [Fact]
+        public void ChangingAStepOfAnOrderCancelledMeanwhileLocksItAndKeepsTheCancellation()
+        {
+            int order = NewOrder("customer1", Tag());
+            var web = Administrator(order);
+            WebSession.Sql("UPDATE Orders SET CancelDate = now() WHERE ID = @p0", order);
             DateTime cancel = Date("CancelDate", order);
             Tick(web, 0);
             Assert.Equal("1000/111111", Steps(web));

@@ -190,6 +190,8 @@ namespace FactorySales.Administrator
             if (priv_b_collect && priv_b_pricing && priv_b_dispatch && priv_b_delivery)
             {
                 dt_completenew = dt_now;
+                // A completed order locks, as when it is selected again.
+                cbxl_order_status.Enabled = btn_order_status.Enabled = btn_cancel.Enabled = false;
                 if (ddl_storage_address.SelectedIndex > -1)
                 {
                     sqlds_order_status.UpdateParameters["StorageAddressID"].DefaultValue = ddl_storage_address.SelectedValue;
@@ -228,6 +230,8 @@ namespace FactorySales.Administrator
             // Select fills priv_b_cancel through sqlds_order_status_cancel_Selected, so it must
             // run before the check below.
             sqlds_order_status_cancel.Select(System.Web.UI.DataSourceSelectArguments.Empty);
+            // A cancelled order locks, as when it is selected again.
+            cbxl_order_status.Enabled = btn_order_status.Enabled = btn_cancel.Enabled = false;
 
             if (priv_b_cancel)
             {
