@@ -4,6 +4,9 @@
 -- T-SQL string concatenation, as the search of Products.aspx writes it.
 CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
 
+-- Text that compares without regard to letter case, as under SQL Server's default collation.
+CREATE EXTENSION citext;
+
 CREATE TABLE PricingUnits (
     ID serial PRIMARY KEY,
     Name varchar(50) NOT NULL
@@ -87,16 +90,17 @@ CREATE TABLE OrderProducts (
 
 -- The catalogue as Products.aspx lists and searches it. MinPrice is the lowest price after a
 -- stock's discount; Availability uses the texts of CodeClass.uf_s_AvailabilityEnumToString.
+-- The searched texts are citext, so the search's LIKE ignores letter case.
 CREATE VIEW vw_Products AS
-SELECT p.ID, p.Code, p.Name, p.Description, pu.Name AS PricingUnitName,
+SELECT p.ID, p.Code, p.Name::citext AS Name, p.Description::citext AS Description, pu.Name::citext AS PricingUnitName,
        COALESCE((SELECT MIN(ROUND(p.Price * (100 - d.Percentage) / 100, 2))
                  FROM Stocks s JOIN Discounts d ON d.ID = s.DiscountID
                  WHERE s.ProductID = p.ID), p.Price) AS MinPrice,
-       p.Price, pc.Name AS ProductCategoryName,
+       p.Price, pc.Name::citext AS ProductCategoryName,
        CASE WHEN (SELECT COALESCE(SUM(s.Quantity), 0) FROM Stocks s WHERE s.ProductID = p.ID) > 0
             THEN 'Διαθέσιμο'
             WHEN p.StockOnly THEN 'Εξαντλημένο'
-            ELSE 'Προπαραγγελία' END::varchar AS Availability,
+            ELSE 'Προπαραγγελία' END::citext AS Availability,
        p.StockOnly
 FROM Products p
 JOIN PricingUnits pu ON pu.ID = p.PricingUnitID

@@ -34,6 +34,8 @@ namespace FactorySales.Tests
             Product(tag + " B", 4321.57m);
             web.Get("Products.aspx?search=" + Uri.EscapeDataString(tag + " B"));
             Lists("B", "01");
+            Type(web, "btn_search", "tbx_search", tag + " b");
+            Lists("B", "01");
             Type(web, "btn_search", "tbx_search", tag + " 0");
             Lists("09", "B");
             Type(web, "btn_search", "tbx_search", "4321,57");
