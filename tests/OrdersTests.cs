@@ -151,6 +151,7 @@ INSERT INTO OrderProducts (OrderID, ProductID, Price, Quantity) SELECT o.ID, p.I
             DateTime complete = Date("CompleteDate", order);
             Assert.NotEqual(Placeholder, complete);
             Assert.Equal(address, (int)WebSession.Sql("SELECT StorageAddressID FROM Orders WHERE ID = @p0", order));
+            Assert.Equal("1111/111111", Steps(web));
 
             System.Threading.Thread.Sleep(1100);
             web.Click("btn_order_status");
@@ -164,6 +165,7 @@ INSERT INTO OrderProducts (OrderID, ProductID, Price, Quantity) SELECT o.ID, p.I
             int order = NewOrder("customer1", Tag()), other = NewOrder("customer2", Tag());
             var web = Administrator(order);
             web.Click("btn_cancel");
+            Assert.Equal("0000/111111", Steps(web));
             DateTime cancel = Date("CancelDate", order);
             Assert.NotEqual(Placeholder, cancel);
             System.Threading.Thread.Sleep(1100);
@@ -173,16 +175,6 @@ INSERT INTO OrderProducts (OrderID, ProductID, Price, Quantity) SELECT o.ID, p.I
             Assert.Equal("0000/111111", Steps(admin));
             Select(admin, other);
             Assert.Equal("0000/000000", Steps(admin));
-        }
-
-        [Fact]
-        public void TheCancelledOrdersReturnedPageIsLocked()
-        {
-            int order = NewOrder("customer1", Tag());
-            var web = Administrator(order);
-            web.Click("btn_cancel");
-            Assert.Equal("0000/111111", Steps(web));
-            Assert.NotEqual(Placeholder, Date("CancelDate", order));
         }
 
         [Fact]
