@@ -178,12 +178,14 @@ INSERT INTO OrderProducts (OrderID, ProductID, Price, Quantity) SELECT o.ID, p.I
         }
 
         [Fact]
-        public void ChangingAStepOfAnOrderCancelledMeanwhileLocksItAndKeepsTheCancellation()
+        public void SavingOrChangingAStepOfAnOrderCancelledMeanwhileKeepsTheCancellationAndLocksIt()
         {
             int order = NewOrder("customer1", Tag());
             var web = Administrator(order);
             WebSession.Sql("UPDATE Orders SET CancelDate = now() WHERE ID = @p0", order);
             DateTime cancel = Date("CancelDate", order);
+            web.Click("btn_order_status");
+            Assert.Equal(cancel, Date("CancelDate", order));
             Tick(web, 0);
             Assert.Equal("1000/111111", Steps(web));
             Assert.Equal(cancel, Date("CancelDate", order));

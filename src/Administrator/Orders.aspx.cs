@@ -161,10 +161,10 @@ namespace FactorySales.Administrator
             sqlds_order_status.Select(System.Web.UI.DataSourceSelectArguments.Empty); // Κοινή για τα τέσσερα βήματα.
                                                                                       // Βήμα 2ον.
 
-            if ((priv_b_complete) || (cbxl_order_status.Items.Count < 4))
+            if ((priv_b_complete) || (priv_b_cancel) || (cbxl_order_status.Items.Count < 4))
             {
-                // A completed order is never rewritten, and the four step items must exist for the
-                // indexing below.
+                // A completed or cancelled order is never rewritten, and the four step items must
+                // exist for the indexing below.
                 return;
             }
 
