@@ -328,7 +328,7 @@ namespace FactorySales
               string sSearchCriteria = tbx_search.Text;
               if (sSearchCriteria.Trim() != "")
               {
-                name = name + "&search=" + sSearchCriteria;
+                name = name + "&search=" + Server.UrlEncode(sSearchCriteria);
               }
               // Passing true ends the response here, so nothing after this line runs once a
               // redirect happens.
