@@ -11,7 +11,7 @@ namespace FactorySales.Administrator
         {
             // Shared administrator setup for the grid and form pair, run on every request
             // including postbacks.
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_discounts, fvw_discount);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_discounts, fvw_discount);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void sqlds_discount_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
     }
 }

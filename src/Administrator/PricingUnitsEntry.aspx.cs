@@ -11,7 +11,7 @@ namespace FactorySales.Administrator
         {
             // Runs the shared setup on every load, postbacks included, as the other entry pages
             // do.
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_pricing_units, fvw_pricing_unit);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_pricing_units, fvw_pricing_unit);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void sqlds_pricing_unit_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace FactorySales.Administrator
         protected void Page_Load(object sender, EventArgs e)
         {
             // Runs the shared setup on every load, postbacks included.
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_product_categories, fvw_product_category);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_product_categories, fvw_product_category);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void sqlds_product_category_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_products, fvw_product);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_products, fvw_product);
             // Each Select raises its Selected handler, which stores the count; both must run
             // before the check below.
             sqlds_pricing_units_count.Select(System.Web.UI.DataSourceSelectArguments.Empty);
@@ -69,7 +69,7 @@ namespace FactorySales.Administrator
 
         protected void sqlds_product_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
 
         protected void sqlds_pricing_units_count_Selected(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)

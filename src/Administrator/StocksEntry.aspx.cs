@@ -18,7 +18,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_stocks, fvw_stock);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_stocks, fvw_stock);
             // The three Selects store their counts through their Selected handlers and must run
             // before the check below.
             sqlds_products_count.Select(System.Web.UI.DataSourceSelectArguments.Empty);
@@ -81,7 +81,7 @@ namespace FactorySales.Administrator
 
         protected void sqlds_stock_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
 
         protected void sqlds_products_count_Selected(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)

@@ -11,7 +11,7 @@ namespace FactorySales.Administrator
         protected void Page_Load(object sender, EventArgs e)
         {
             // Runs the shared administrator setup on every load, postbacks included.
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_storages_addresses, fvw_storage_address);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_storages_addresses, fvw_storage_address);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void sqlds_storage_address_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
     }
 }

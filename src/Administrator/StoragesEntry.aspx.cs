@@ -13,7 +13,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorPageLoad(this.Page, gvw_storages, fvw_storage);
+            Code.CodeClass.uf_v_AdministratorPageLoad(this.Page, gvw_storages, fvw_storage);
             // The Select stores the count through sqlds_storage_address_count_Selected, so it must
             // come before the check.
             sqlds_storage_address_count.Select(System.Web.UI.DataSourceSelectArguments.Empty);
@@ -64,7 +64,7 @@ namespace FactorySales.Administrator
         /// </summary>
         protected void sqlds_storage_Deleted(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)
         {
-            Code.CodeClass.uf_v_AdministatorSqlDataSourceDeleted(e, lbl_message);
+            Code.CodeClass.uf_v_AdministratorSqlDataSourceDeleted(e, lbl_message);
         }
 
         protected void sqlds_storage_address_count_Selected(object sender, System.Web.UI.WebControls.SqlDataSourceStatusEventArgs e)

@@ -203,7 +203,7 @@ namespace FactorySales.Code
         /// Shared setup of an administrator entry page: with no record selected the form offers
         /// a new record straight away, and selecting a row shows that record in the form.
         /// </summary>
-        public static void uf_v_AdministatorPageLoad(Page page, GridView gvw_records, FormView fvw_record)
+        public static void uf_v_AdministratorPageLoad(Page page, GridView gvw_records, FormView fvw_record)
         {
             FormViewMode fvm_default = (gvw_records.SelectedIndex < 0) ? FormViewMode.Insert : FormViewMode.ReadOnly;
             // Setting the mode binds the form again, which would drop values that failed validation.
@@ -263,7 +263,7 @@ namespace FactorySales.Code
         /// A delete that the database refuses (the record is still in use) is handled here and
         /// told in the label, as is a delete that went through.
         /// </summary>
-        public static void uf_v_AdministatorSqlDataSourceDeleted(SqlDataSourceStatusEventArgs e, Label lbl_message)
+        public static void uf_v_AdministratorSqlDataSourceDeleted(SqlDataSourceStatusEventArgs e, Label lbl_message)
         {
             if (e.Exception != null)
             {
