@@ -525,7 +525,7 @@ namespace FactorySales
           if (iNewValuesCount < iNormalColsCount || rbtnl_cart.Items.Count < 2) {return;}
 
           int locQuantity = 
-            (int)CodeClass.uf_i_ConvertValueToInteger(e.NewValues[6]);
+            CodeClass.uf_i_ConvertValueToInteger(e.NewValues[6]);
 
           string store_name = "Εργοστάσιο";
 
@@ -579,7 +579,7 @@ namespace FactorySales
 
           div_cart_choice.Visible = false;
 
-          int id = (int)CodeClass.uf_i_ConvertValueToInteger(e.NewValues[0]);          
+          int id = CodeClass.uf_i_ConvertValueToInteger(e.NewValues[0]);          
 
           // product, storage and price come from the cart line kept in session
           CodeClass.order[] cdta_Cart = uf_cdta_ShoppingCart();
@@ -602,7 +602,7 @@ namespace FactorySales
           decimal product_price = cartOrder.d_product_price;                    
           int stock_id = cartOrder.i_stock_id;
 
-          decimal product_total_price = product_price * (decimal)locQuantity;
+          decimal product_total_price = product_price * locQuantity;
 
           // A pre-order is shown with the factory as its storage name instead of the line's
           // storage.
@@ -690,11 +690,11 @@ namespace FactorySales
             tbx.Enabled = b_enable;
             if (i_width > 0)
             {
-              tbx.Width = (Unit)i_width;
+              tbx.Width = i_width;
             }
             if (b_hide_border)
             {
-              tbx.BorderWidth = (Unit)0;
+              tbx.BorderWidth = 0;
             }
             if (clr_back_color != Color.Empty)
             {
@@ -712,25 +712,25 @@ namespace FactorySales
           if (iCellsCount < iNormalCellsCount) {return;}
 
           int id =
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[1].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[1].Text);
           int code = 
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[2].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[2].Text);
           int product_id =
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[3].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[3].Text);
           string product_name = 
             CodeClass.uf_s_ConvertValueToString(grow.Cells[4].Text);
           int store_id =
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[5].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[5].Text);
           string store_name =
             CodeClass.uf_s_ConvertValueToString(grow.Cells[6].Text);
           int quantity =
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[7].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[7].Text);
           decimal product_price =
-            (decimal)CodeClass.uf_d_ConvertValueToDecimal(grow.Cells[8].Text);
+            CodeClass.uf_d_ConvertValueToDecimal(grow.Cells[8].Text);
           int stock_id =
-            (int)CodeClass.uf_i_ConvertValueToInteger(grow.Cells[9].Text);
+            CodeClass.uf_i_ConvertValueToInteger(grow.Cells[9].Text);
           decimal product_total_price =
-            (decimal)CodeClass.uf_d_ConvertValueToDecimal(grow.Cells[10].Text);
+            CodeClass.uf_d_ConvertValueToDecimal(grow.Cells[10].Text);
 
           // get availability
           CodeClass.availability enLocAvailability =

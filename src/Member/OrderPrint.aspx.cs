@@ -32,7 +32,7 @@ namespace FactorySales.Member
                 return;
             }
             sqlds_order_total.Select(System.Web.UI.DataSourceSelectArguments.Empty);
-            if ((System.Web.UI.WebControls.Label)lvw_order.FindControl("lbl_total_price") != null)
+            if (lvw_order.FindControl("lbl_total_price") != null)
             {
                 System.Web.UI.WebControls.Label lbl_total_price = (System.Web.UI.WebControls.Label)lvw_order.FindControl("lbl_total_price");
                 lbl_total_price.Text = priv_d_total_price.ToString("0.00");
@@ -88,7 +88,7 @@ namespace FactorySales.Member
                     }
                     else
                     {
-                        e.Command.Parameters["@CustomerUserID"].Value = (System.Guid)guid_user_id;
+                        e.Command.Parameters["@CustomerUserID"].Value = guid_user_id;
                     }
                 }
             }

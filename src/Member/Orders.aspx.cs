@@ -22,7 +22,7 @@ namespace FactorySales.Member
             if (msu_user != null)
             {
                 System.Guid guid_user_id = (System.Guid)msu_user.ProviderUserKey;
-                e.Command.Parameters["@CustomerUserID"].Value = (System.Guid)guid_user_id;
+                e.Command.Parameters["@CustomerUserID"].Value = guid_user_id;
             }
         }
 
