@@ -183,8 +183,8 @@ namespace FactorySales
 
         private void uf_v_CartProducts()
         {
-          CodeClass.order[] cdt_order = uf_cdta_ShoppingCart();           
-          if (cdt_order.Length>0)
+          CodeClass.order[] cdta_order = uf_cdta_ShoppingCart();           
+          if (cdta_order.Length>0)
           {
             // bind to grid
             DataTable loc_dt = new DataTable();
@@ -202,9 +202,9 @@ namespace FactorySales
               new DataColumn("ProductAvailability", typeof(string))
             });
 
-            for (int i = 0; i < cdt_order.Length; i++)
+            for (int i = 0; i < cdta_order.Length; i++)
             {
-              CodeClass.order order = cdt_order[i];
+              CodeClass.order order = cdta_order[i];
               string strAvailability 
               = CodeClass.uf_s_AvailabilityEnumToString(order.cen_availability);
               loc_dt.Rows.Add(order.i_id, order.i_product_code, order.i_product_id,
@@ -783,11 +783,11 @@ namespace FactorySales
           int i_row_count = gvw_cart.Rows.Count;
           if (i_row_count > 0)
           {
-            CodeClass.order[] cdt_order = uf_cdta_ShoppingCart();
+            CodeClass.order[] cdta_order = uf_cdta_ShoppingCart();
             decimal d_total = 0;
-            for (int i = 0; i < cdt_order.Length; i++)
+            for (int i = 0; i < cdta_order.Length; i++)
             {
-              CodeClass.order order = cdt_order[i];
+              CodeClass.order order = cdta_order[i];
               // Only lines with a positive quantity count in the total, matching the lines an
               // order will record.
               if (order.i_product_quantity > 0)
@@ -888,10 +888,10 @@ namespace FactorySales
             int iProductQuantity = locOrder.i_product_quantity;
             // Lines with zero or negative quantity are left out of the order.
             if (iProductQuantity < 1) { continue; }
-            CodeClass.availability iLocAvailability = locOrder.cen_availability;
+            CodeClass.availability enLocAvailability = locOrder.cen_availability;
             bool bPreorder = false;            
             string sLocStockID = iLocStockID.ToString();
-            switch (iLocAvailability)
+            switch (enLocAvailability)
             {
               case CodeClass.availability.available:
                 sqlds_product_quantity.SelectParameters["ID"].DefaultValue 
